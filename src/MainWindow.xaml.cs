@@ -160,7 +160,15 @@ namespace XmlValidator
 				return;
 			}
 			// StreamReader picks the encoding from a byte order mark, otherwise reading as UTF-8.
-			using (var reader = new StreamReader( xmlPath.Text)) xml.Text = reader.ReadToEnd();
+			try
+			{
+				using (var reader = new StreamReader( xmlPath.Text)) xml.Text = reader.ReadToEnd();
+			}
+			// A locked or unreadable file is reported rather than ending the program.
+			catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+			{
+				Alerts.Error( ex.Message);
+			}
 		}
 
 		void xmlSave_Click(object sender, RoutedEventArgs e)
@@ -176,7 +184,15 @@ namespace XmlValidator
 			dlg.ValidateNames = true;
 			if (!dlg.ShowDialog().GetValueOrDefault()) return;
 			// StreamWriter writes UTF-8 here, whatever encoding the XML declaration names.
-			using (var writer = new StreamWriter( dlg.FileName)) writer.Write( xml.Text);
+			try
+			{
+				using (var writer = new StreamWriter( dlg.FileName)) writer.Write( xml.Text);
+			}
+			// A locked or read-only file is reported rather than ending the program; the text stays.
+			catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+			{
+				Alerts.Error( ex.Message);
+			}
 		}
 
 		void xsdCopyAll_Click(object sender, RoutedEventArgs e)
@@ -218,7 +234,14 @@ namespace XmlValidator
 				Alerts.Error( "Must enter the path of an existing XSD file");
 				return;
 			}
-			using (var reader = new StreamReader( xsdPath.Text)) xsd.Text = reader.ReadToEnd();
+			try
+			{
+				using (var reader = new StreamReader( xsdPath.Text)) xsd.Text = reader.ReadToEnd();
+			}
+			catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+			{
+				Alerts.Error( ex.Message);
+			}
 		}
 
 		void xsdSave_Click(object sender, RoutedEventArgs e)
@@ -233,7 +256,14 @@ namespace XmlValidator
 			dlg.OverwritePrompt = true;
 			dlg.ValidateNames = true;
 			if (!dlg.ShowDialog().GetValueOrDefault()) return;
-			using (var writer = new StreamWriter( dlg.FileName)) writer.Write( xsd.Text);
+			try
+			{
+				using (var writer = new StreamWriter( dlg.FileName)) writer.Write( xsd.Text);
+			}
+			catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+			{
+				Alerts.Error( ex.Message);
+			}
 		}
 
 		void validate_Click(object sender, RoutedEventArgs e)
