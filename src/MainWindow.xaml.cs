@@ -305,10 +305,10 @@ namespace XmlValidator
 					}
 					else
 					{
-						var reader2 = XmlReader.Create( new StringReader( xsd.Text));
+						var schemaReader = XmlReader.Create( new StringReader( xsd.Text));
 						// A null namespace takes the targetNamespace declared in the schema; a bad
 						// schema throws and is reported by the catch below.
-						settings.Schemas.Add( null, reader2);
+						settings.Schemas.Add( null, schemaReader);
 					}
 					settings.ValidationFlags |= XmlSchemaValidationFlags.ReportValidationWarnings;
 					settings.ValidationFlags |= XmlSchemaValidationFlags.ProcessIdentityConstraints;
